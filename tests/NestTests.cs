@@ -21,7 +21,7 @@ public class NestTests
         Nest.Hold("right");
         Assert.StartsWith("Bird x=0.10  ", Nest.Hold("left 5"));
         Assert.Matches("^Bird x=-0.[0-9]+ facing left  Chick 1", Nest.Hold("left 60"));
-        Assert.StartsWith("Bird x=0.", Nest.Hold("right 60"));
+        Assert.Matches("^Bird x=0.[0-9]+  Chick 1", Nest.Hold("right 60"));
     }
 
     [Fact]
