@@ -41,12 +41,11 @@ public class BabyBehaviour : MonoBehaviour
     {
         _isMoving = true;
 
-        // Loops once per frame until the hopper is within TargetDistance of a spot TargetOffset.x
-        // to the left of the call, e.g. call at x=4 with offset 1 aims at x=3.
+        // Loops once per frame until the hopper's x is within TargetDistance of a spot
+        // TargetOffset.x to the left of the call, e.g. call at x=4 with offset 1 aims at x=3.
         while (
-            Vector2.Distance(
-                    position - TargetOffset,
-                    _hopper.transform.position
+            Mathf.Abs(
+                    position.x - TargetOffset.x - _hopper.transform.position.x
                 ) > TargetDistance
             )
         {

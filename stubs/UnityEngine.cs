@@ -13,10 +13,6 @@ namespace UnityEngine
         public float x, y;
 
         public Vector2(float x, float y) => (this.x, this.y) = (x, y);
-
-        public static Vector2 operator -(Vector2 a, Vector2 b) => new Vector2(a.x - b.x, a.y - b.y);
-
-        public static float Distance(Vector2 a, Vector2 b) => float.Hypot(a.x - b.x, a.y - b.y);
     }
 
     // Keeps the Euler angles.
@@ -31,6 +27,8 @@ namespace UnityEngine
     public static class Mathf
     {
         public static float Sign(float f) => f < 0 ? -1f : 1f;
+
+        public static float Abs(float f) => Math.Abs(f);
     }
 
     public static class Debug
