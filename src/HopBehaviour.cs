@@ -78,13 +78,15 @@ public class HopBehaviour : MonoBehaviour
     private void ChangeDirection(Directions dir)
     {
         _direction = dir;
+        Vector2 position = transform.position;
 
-        // Flipping the root mirrors the whole object around Y, then the hopper's own rotation is
-        // reset so its world rotation stays upright.
+        // Flipping the root mirrors the whole object around Y, then the hopper's own position and
+        // rotation are restored so it stays where it was, upright.
         _root.rotation = dir == Directions.Left ? 
             Quaternion.Euler(0, 180, 0) : 
             Quaternion.Euler(0, 0, 0);
 
+        transform.position = position;
         transform.rotation = Quaternion.Euler(0, 0, 0);
     }
 }
